@@ -78,6 +78,7 @@ public class SwitchToScene : MonoBehaviour
         // An empty name or "Quit" ends the application rather than loading a scene.
         if (m_SceneName == string.Empty || m_SceneName == "Quit") {
             Application.Quit ();
+            yield break;
         }
         SceneManager.LoadScene (m_SceneName);
     }

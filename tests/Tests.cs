@@ -65,6 +65,7 @@ public class Tests
     [Theory]
     [InlineData(false, "Next", Load)]
     [InlineData(true, "Next", Load)]
+    [InlineData(false, "Quit", Fade + "Application quits\n")]
     public void AClickOrAFullLookAtTheExitSwitches(bool look, string sceneName, string log)
     {
         Host.SetField(m_Scene.Exit, "m_SceneName", sceneName);
