@@ -73,6 +73,7 @@ public class SwitchToScene : MonoBehaviour
 
     private IEnumerator FadeToScene ()
     {
+        m_TrackTime = false;
         yield return StartCoroutine (m_Camera.GetComponent<VRCameraFade> ().BeginFadeOut (true));
 
         // An empty name or "Quit" ends the application rather than loading a scene.

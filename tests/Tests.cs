@@ -69,8 +69,9 @@ public class Tests
     public void AClickOrAFullLookAtTheExitSwitches(bool look, string sceneName, string log)
     {
         Host.SetField(m_Scene.Exit, "m_SceneName", sceneName);
+        Run(12.8f);
         if (look) m_Scene.Items[2].Over(); else m_Scene.Items[2].Click();
-        Assert.Equal(log, Run(2.5f));
+        Assert.Equal(log, Run(3));
     }
 
     [Fact]
