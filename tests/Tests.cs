@@ -6,7 +6,6 @@ using UnityEngine.SceneManagement;
 using VRStandardAssets.Utils;
 using Xunit;
 
-// The engine stand-in is static: one class, a fresh scene a test.
 public class Tests
 {
     const string Fade = "VRCameraFade on Main Camera: alpha to 1\n", Load = Fade + "Loading scene Next\n";

@@ -44,8 +44,8 @@ namespace StasiVR.Utils
             {
                 // The check only warns; RunStage still calls WaitForStageFinished on this
                 // component, so a stage without it stops the sequence there.
-                var catchETM = m_Stages[i].GetComponent<CatchFinishEvents>();
-                if (!catchETM)
+                var catchFinishEvents = m_Stages[i].GetComponent<CatchFinishEvents>();
+                if (!catchFinishEvents)
                     Debug.LogWarning("Stage transform is missing CatchFinishEvents component");
             }
 
